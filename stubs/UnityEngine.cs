@@ -202,7 +202,7 @@ namespace UnityEngine
     // The host's side: the scene's objects and the frame loop that Unity runs.
     public static class Engine
     {
-        public const double step = 0.02; // simulated seconds a frame
+        const double step = 0.02; // simulated seconds a frame
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
@@ -230,7 +230,7 @@ namespace UnityEngine
         }
 
         // One frame as Unity runs it: new scripts' Start, trigger overlaps, every Update, then the coroutines due.
-        public static void Frame()
+        static void Frame()
         {
             time = ++frame * step;
             Input.NextFrame();
