@@ -55,12 +55,13 @@ public class GameTests
         Assert.Contains("P2.6 CD 5 end_of_cycle", board);
         Assert.Contains("P1.1 CD 4 defualt", board);
 
-        board = Play(Sow("P1.3 CD", "P2.6 CD", "P2.1 CD", "P1.5 CD", "P2.2 CD"));
+        string[] moves = Sow("P1.3 CD", "P2.6 CD", "P2.1 CD", "P1.5 CD", "P2.2 CD");
+        board = Play(moves);
         Assert.EndsWith("End of Turn\nwhite turn\n", log.ToString().ReplaceLineEndings("\n"));
         Assert.Contains("P1.5 CD 1 defualt", board);
 
-        Assert.Equal(board, Play(Sow("P1.3 CD", "P2.6 CD", "P2.1 CD", "P1.5 CD", "P2.2 CD", "P1.2 CD")));
-        Assert.Contains("P2.3 CD 6 picked", Play(Sow("P1.3 CD", "P2.6 CD", "P2.1 CD", "P1.5 CD", "P2.2 CD").Append("left P2.3 CD").ToArray()));
+        Assert.Equal(board, Play(moves.Concat(Sow("P1.2 CD")).ToArray()));
+        Assert.Contains("P2.3 CD 6 picked", Play(moves.Append("left P2.3 CD").ToArray()));
     }
 
     [Fact]
