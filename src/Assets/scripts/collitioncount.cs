@@ -51,16 +51,16 @@ public class CollisionCount : MonoBehaviour
         }
 
         points = true;
-        foreach (GameObject tur in cubes)
+        foreach (GameObject cube in cubes)
         {
-            CollisionCount endturn = tur.GetComponent<CollisionCount>();
+            CollisionCount collision = cube.GetComponent<CollisionCount>();
 
             if (endcycle)
             {
                 points = true;
                 return;
             }
-            else if (endturn.endcycle)
+            else if (collision.endcycle)
             {
                 points = false;
                 return;
