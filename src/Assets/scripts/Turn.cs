@@ -37,9 +37,9 @@ public class turns : MonoBehaviour
             {
                 collision.endturn = false;
 
-                foreach (GameObject turn in cubes)
+                foreach (GameObject other in cubes)
                 {
-                    CollisionCount col = turn.GetComponent<CollisionCount>();
+                    CollisionCount col = other.GetComponent<CollisionCount>();
 
                     if (player1.Contains(col.startname))
                     {
