@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class score : MonoBehaviour
 {
-    public HashSet<string> scoringobjects;
+    public HashSet<string> scoringobjects = new HashSet<string>();
 
     private HashSet<string> player1 = new HashSet<string>{
     "P1.1 CD", "P1.2 CD", "P1.3 CD", "P1.4 CD", "P1.5 CD", "P1.6 CD" // Add more names as needed
@@ -18,7 +18,7 @@ public class score : MonoBehaviour
     public spawning spawncheck;
     public moving moving;
 
-    public float ballScale;
+    public float ballScale = 0.5f;
 
     public int total1;
     public int total2;
@@ -26,11 +26,6 @@ public class score : MonoBehaviour
     private bool checking;
     private string sn = "";
 
-    public score()
-    {
-        scoringobjects = new HashSet<string>();
-        ballScale = 0.5f;
-    }
     void Update()
     {
         GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
