@@ -104,8 +104,6 @@ public class score : MonoBehaviour
 
         foreach (Collider col in colList)
         {
-            Vector3 scale = col.transform.localScale;
-            Vector3 pos = col.transform.position;
             if (col != null)
             {
                 coll.collidedObjects.Remove(col);
