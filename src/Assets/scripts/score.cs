@@ -24,7 +24,7 @@ public class score : MonoBehaviour
     public int total2;
 
     private bool checking;
-    private string sn = "";
+    private string startname = "";
 
     void Update()
     {
@@ -108,7 +108,7 @@ public class score : MonoBehaviour
             {
                 coll.collidedObjects.Remove(col);
 
-                if (player1.Contains(cube.name) && !coll.endpoint || player1.Contains(sn) && coll.endpoint)
+                if (player1.Contains(cube.name) && !coll.endpoint || player1.Contains(startname) && coll.endpoint)
                 {
                     col.transform.position = new Vector3(-2, 1, -6);
                     col.transform.localScale = new Vector3(ballScale, ballScale, ballScale);
@@ -116,7 +116,7 @@ public class score : MonoBehaviour
                     yield return new WaitForSeconds(0.2f);
 
                 }
-                else if (player2.Contains(cube.name) && !coll.endpoint || player2.Contains(sn) && coll.endpoint)
+                else if (player2.Contains(cube.name) && !coll.endpoint || player2.Contains(startname) && coll.endpoint)
                 {
                     col.transform.position = new Vector3(-8, 1, -6);
                     col.transform.localScale = new Vector3(ballScale, ballScale, ballScale);
@@ -144,7 +144,7 @@ public class score : MonoBehaviour
             CollisionCount start = cube.GetComponent<CollisionCount>();
             if (start.startname != "")
             {
-                sn = start.startname;
+                startname = start.startname;
             }
         }
     }
